@@ -73,7 +73,6 @@ namespace DorsaRio
 
             Game1 g = new Game1();
             SetContentView((View)g.Services.GetService(typeof(View)));
-            g.Run();
 
             Security.ExpectSignature = true;
             m_service = new BillingService(this, this, m_sig);
@@ -95,6 +94,8 @@ namespace DorsaRio
                 }
             });
 
+            // Last: on the desktop Run() returns only when the game window closes.
+            g.Run();
         }
 
         /// <summary>

@@ -53,11 +53,15 @@ namespace DorsaRio
             TouchPanel.DisplayWidth = VIRTUAL_WIDTH;
             TouchPanel.DisplayHeight = VIRTUAL_HEIGHT;
             graphics.IsFullScreen = true;
+#if __ANDROID__
             graphics.PreferMultiSampling = true;
+#endif
             graphics.PreferredBackBufferWidth = VIRTUAL_WIDTH;
             graphics.PreferredBackBufferHeight = VIRTUAL_HEIGHT;
             graphics.SupportedOrientations = DisplayOrientation.LandscapeLeft | DisplayOrientation.LandscapeRight;
+#if __ANDROID__
             graphics.ApplyChanges();
+#endif
             
         }
 

@@ -55,6 +55,12 @@ namespace DorsaRio.DataClasses
 			Seasonal
 		}
 
+		// The General category's text puzzles (Numbers, Letters) share its value.
+		public enum imageCategory
+		{
+			Alphanumeric
+		}
+
 		//the image path for the currently selected puzzle
 		[XmlIgnore] public string currentPuzzleImage { get; set; }
 		

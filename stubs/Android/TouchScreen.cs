@@ -1,5 +1,6 @@
 // Stand-in for the phone's touch screen: MonoGame's desktop build gives TouchPanel no input, so the left
 // mouse button is turned into one touch point. MonoGame keeps its touch injection internal: reached by reflection.
+using System;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -12,6 +13,11 @@ namespace Android.Views
         private static readonly MethodInfo addEvent = typeof(TouchPanel).GetMethod("AddEvent",
             BindingFlags.Static | BindingFlags.NonPublic, null,
             new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2), typeof(bool) }, null);
+
+        // Mouse.GetState() reads the pointer's global position, which under X does not follow a
+        // drag while the button is held; SDL's own mouse state for the window does.
+        private static readonly Delegate windowMouseState = (Delegate)typeof(Game).Assembly.GetType("Sdl+Mouse")
+            .GetField("GetState", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
 
         private bool wasDown;
 
@@ -46,19 +52,21 @@ namespace Android.Views
 
         public override void Update(GameTime gameTime)
         {
-            MouseState mouse = Mouse.GetState();
-            bool down = mouse.LeftButton == ButtonState.Pressed;
+            bool down = Mouse.GetState().LeftButton == ButtonState.Pressed;
+            object[] position = { 0, 0 };
+            windowMouseState.DynamicInvoke(position);
+            Vector2 at = new Vector2((int)position[0], (int)position[1]);
             if (down && !wasDown)
             {
-                Touch(TouchLocationState.Pressed, mouse.Position.ToVector2());
+                Touch(TouchLocationState.Pressed, at);
             }
             else if (down)
             {
-                Touch(TouchLocationState.Moved, mouse.Position.ToVector2());
+                Touch(TouchLocationState.Moved, at);
             }
             else if (wasDown)
             {
-                Touch(TouchLocationState.Released, mouse.Position.ToVector2());
+                Touch(TouchLocationState.Released, at);
             }
             wasDown = down;
             base.Update(gameTime);

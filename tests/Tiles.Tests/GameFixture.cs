@@ -105,6 +105,19 @@ namespace Tiles.Tests
             Frame();
         }
 
+        /// <summary>
+        /// A score table with one record a score, each of one move.
+        /// </summary>
+        public static ScoreXML Table(params float[] scores)
+        {
+            ScoreXML table = new ScoreXML();
+            foreach (float score in scores)
+            {
+                table.Records.Add(new ScoreRecord { Score = score, TotalMoves = 1 });
+            }
+            return table;
+        }
+
         public static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);

@@ -212,12 +212,8 @@ namespace Tiles.Tests
 
         private static void SaveTable(string fileName, params float[] scores)
         {
-            ScoreXML table = new ScoreXML();
+            ScoreXML table = Table(scores);
             table.fileName = fileName;
-            foreach (float score in scores)
-            {
-                table.Records.Add(new ScoreRecord { Score = score, TotalMoves = 1 });
-            }
             table.saveAndroidFile();
         }
 

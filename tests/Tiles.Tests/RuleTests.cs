@@ -5,6 +5,7 @@ using DorsaRio;
 using DorsaRio.DataClasses;
 using Microsoft.Xna.Framework;
 using Xunit;
+using static Tiles.Tests.GameFixture;
 
 namespace Tiles.Tests
 {
@@ -28,16 +29,6 @@ namespace Tiles.Tests
         {
             Assert.Equal(new[] { "A", "Z", "AA", "AB", "BA", "EZ", "-" },
                 new[] { 0, 25, 26, 27, 52, 155, 156 }.Select(Helpers.convertToLetter));
-        }
-
-        private static ScoreXML Table(params float[] scores)
-        {
-            ScoreXML table = new ScoreXML();
-            foreach (float score in scores)
-            {
-                table.Records.Add(new ScoreRecord { Score = score, TotalMoves = (int)score });
-            }
-            return table;
         }
 
         [Fact]

@@ -820,6 +820,8 @@ namespace DorsaRio.GameStates
                     scoreRecord.DatePlayed = DateTime.Now.ToString("yyyy-MM-dd");
                     scoreRecord.GridSize = Game1.theGame.gridSize.X.ToString() + "x" + Game1.theGame.gridSize.Y.ToString();
                     scoreRecord.PuzzleName = Game1.theGame.currentPuzzleImage;
+                    // Worked out again, so the winning move made in this frame's Update counts.
+                    score = (float)Math.Round(Helpers.calculateScore(timeLength.Days, timeLength.Hours, timeLength.Minutes, timeLength.Seconds, totalMoves));
                     scoreRecord.Score = score;
                     scoreRecord.TotalMoves = totalMoves;
                     scoreRecord.TotalDays = timeLength.Days;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Android.Views;
 using DorsaRio;
 using DorsaRio.DataClasses;
@@ -198,6 +199,7 @@ namespace Tiles.Tests
         {
             List<Tile> tiles = SolvedBoard(4, "Letters");   // 155-pixel cells; gap at 3,3
             TapWithoutDraw(437, 592);
+            Thread.Sleep(1100);   // a round of a second or more, so its score is not 0
             game.Tap(592, 592);
             Assert.Equal(tiles.Select(t => t.originalGridSlot), Slots(tiles));
             game.Frame();

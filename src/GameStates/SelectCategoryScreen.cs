@@ -66,8 +66,8 @@ namespace DorsaRio.GameStates
 
 		public void loadCategoryButtons()
 		{
-			// Purchases are refreshed before makeButton calls IsPurchased, so the lock states
-			// built below reflect what the store currently reports.
+			// The store's reply arrives later on another thread, so the lock states built below
+			// may miss it; Update re-reads them each frame.
 			DorsaRio.Activity1.myself.GetPurchases(); //make sure we have updated the purchases
 
 			// Zero offset means the buttons start at their laid-out positions each time the screen
@@ -175,6 +175,9 @@ namespace DorsaRio.GameStates
 		//---------------------------------------------------------------------------------------------
 		public void Update(GameTime gameTime)
 		{
+			// the purchases may have arrived since the buttons were made
+			updateLocks();
+
 			// update title
 			tlTitle.Update(gameTime);
 

@@ -111,6 +111,33 @@ namespace Tiles.Tests
         }
 
         [Fact]
+        public void BoughtCategoryOpensOnEveryEntryOnceTheStoreReplies()
+        {
+            Activity1.m_service.CurrentInventory.Purchases.Add(new Purchase { Sku = "dorsario_dlc_animals" });
+            try
+            {
+                for (int entry = 0; entry < 2; entry++)
+                {
+                    game.ShowScreen(GameData.gameStates.mainMenu);
+                    game.Tap(415, 245);
+                    List<MenuButton> categories = Field<List<MenuButton>>(Game1.selectCategoryScreen, "categoryButtons");
+                    WaitFor(() => { game.Frame(); return !categories[1].isLocked; });
+                    Assert.Equal(new[] { false, false, true, true, true }, categories.Select(b => b.isLocked));
+
+                    game.Tap(350, 400);
+                    Assert.Equal(GameData.gameStates.selectPuzzle, Game1.theGame.currentState);
+                    Assert.Equal("Bear", Field<List<MenuButton>>(Game1.selectPuzzleScreen, "puzzleButtons")[0].text);
+                }
+            }
+            finally
+            {
+                Activity1.m_service.CurrentInventory.Purchases.Clear();
+                Activity1.myself.GetPurchases();
+                WaitFor(() => !Activity1.myself.IsPurchased("Animals"));
+            }
+        }
+
+        [Fact]
         public void PuzzleListBuildsEachCategoryRowScrollsAndOpensAPuzzle()
         {
             var firstPuzzles = new[] {

@@ -52,13 +52,14 @@ namespace Android.App
         }
 
         /// <summary>
-        /// Where Android puts the game's view on the screen: here the phone's touch screen is
-        /// attached to the game that is about to run.
+        /// Where Android puts the game's view on the screen: here the phone's touch screen and
+        /// Back key are attached to the game that is about to run.
         /// </summary>
         public virtual void SetContentView(View view)
         {
             Game game = TouchScreen.RunningGame();
             game.Components.Add(new TouchScreen(game));
+            game.Components.Add(new BackKey(game));
         }
     }
 }

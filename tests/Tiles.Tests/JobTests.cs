@@ -85,6 +85,28 @@ namespace Tiles.Tests
         }
 
         [Fact]
+        public void BackKeyStepsBackOneScreenAPress()
+        {
+            Game1.theGame.currentCategory = GameData.gameCategories.General;
+            Game1.selectPuzzleScreen.loadPuzzleButtons();
+            game.ShowScreen(GameData.gameStates.selectPuzzle);
+            game.Tap(110, 400);   // Numbers
+            Assert.Equal(GameData.gameStates.gamePlay, Game1.theGame.currentState);
+
+            BackKey.Press();
+            for (int frame = 0; frame < 3; frame++)
+            {
+                game.Frame();
+                Assert.Equal(GameData.gameStates.selectPuzzle, Game1.theGame.currentState);
+            }
+
+            game.ShowScreen(GameData.gameStates.about);
+            BackKey.Press();
+            game.Frame();
+            Assert.Equal(GameData.gameStates.mainMenu, Game1.theGame.currentState);
+        }
+
+        [Fact]
         public void CategoryListOpensGeneralKeepsLockedOnesAndIgnoresDrags()
         {
             game.ShowScreen(GameData.gameStates.mainMenu);

@@ -40,6 +40,8 @@ namespace DorsaRio
         public static SelectCategoryScreen selectCategoryScreen { get; set; }
         public static SelectPuzzleScreen selectPuzzleScreen { get; set; }
         public static GamePlayScreen gamePlayScreen { get; set; }
+
+        ButtonState lastBackState;  // the Back button as the last Update saw it
         
         public Game1()
         {
@@ -121,8 +123,9 @@ namespace DorsaRio
 
         protected override void Update(GameTime gameTime)
         {
-            // For Mobile devices, the Back button steps back to the previous screen
-            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
+            // For Mobile devices, the Back button steps back to the previous screen, once a press
+            ButtonState backState = GamePad.GetState(PlayerIndex.One).Buttons.Back;
+            if (backState == ButtonState.Pressed && lastBackState == ButtonState.Released)
             {
                 // Back goes from gamePlay to selectPuzzle to selectCategory. From every other
                 // state it goes to mainMenu.
@@ -139,6 +142,7 @@ namespace DorsaRio
                     theGame.currentState = GameData.gameStates.mainMenu;
                 }
             }
+            lastBackState = backState;
             
             // Any state not matched here falls through to gamePlayScreen. A new state needs its
             // own branch here and in Draw.

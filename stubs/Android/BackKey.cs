@@ -27,7 +27,6 @@ namespace Android.Views
         private static extern void SDL_JoystickUpdate();
 
         private static IntPtr controller;
-        private static bool isDown;
         private bool escapeWasDown;
 
         public BackKey(Game game) : base(game)
@@ -35,19 +34,12 @@ namespace Android.Views
         }
 
         /// <summary>
-        /// One press of the phone's Back key: Back is down until the next Update lets it go, so
-        /// the game sees it for one frame.
+        /// Holds the phone's Back key down, or lets it go. SDL applies a virtual button's state at
+        /// its next joystick update.
         /// </summary>
-        public static void Press()
+        public static void Hold(bool down)
         {
-            SetBack(1);
-            isDown = true;
-        }
-
-        // SDL applies a virtual button's state at its next joystick update.
-        private static void SetBack(byte value)
-        {
-            SDL_JoystickSetVirtualButton(controller, backButton, value);
+            SDL_JoystickSetVirtualButton(controller, backButton, (byte)(down ? 1 : 0));
             SDL_JoystickUpdate();
         }
 
@@ -60,15 +52,11 @@ namespace Android.Views
 
         public override void Update(GameTime gameTime)
         {
-            if (isDown)
-            {
-                SetBack(0);
-                isDown = false;
-            }
+            // Back is down for as long as Escape is held.
             bool escapeDown = Keyboard.GetState().IsKeyDown(Keys.Escape);
-            if (escapeDown && !escapeWasDown)
+            if (escapeDown != escapeWasDown)
             {
-                Press();
+                Hold(escapeDown);
             }
             escapeWasDown = escapeDown;
             base.Update(gameTime);

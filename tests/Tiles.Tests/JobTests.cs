@@ -93,16 +93,20 @@ namespace Tiles.Tests
             game.Tap(110, 400);   // Numbers
             Assert.Equal(GameData.gameStates.gamePlay, Game1.theGame.currentState);
 
-            BackKey.Press();
+            // Held for three frames, Back steps back once.
+            BackKey.Hold(true);
             for (int frame = 0; frame < 3; frame++)
             {
                 game.Frame();
                 Assert.Equal(GameData.gameStates.selectPuzzle, Game1.theGame.currentState);
             }
+            BackKey.Hold(false);
+            game.Frame();
 
             game.ShowScreen(GameData.gameStates.about);
-            BackKey.Press();
+            BackKey.Hold(true);
             game.Frame();
+            BackKey.Hold(false);
             Assert.Equal(GameData.gameStates.mainMenu, Game1.theGame.currentState);
         }
 

@@ -172,8 +172,9 @@ namespace DorsaRio.DataClasses
 
                 //file reader
                 xmlIn = new XmlSerializer(this.GetType());
-                fs = new FileStream(_filename, FileMode.Open);
-                data = (ScoreXML)xmlIn.Deserialize(fs);
+                // The using block closes the file even when Deserialize throws.
+                using (fs = new FileStream(_filename, FileMode.Open))
+                    data = (ScoreXML)xmlIn.Deserialize(fs);
                 hadSuccess = true;
                 fs.Close();
 
@@ -322,53 +323,55 @@ namespace DorsaRio.DataClasses
         {
             if (Records.Count() > 1)
             {
+                // OrderBy keeps records that compare equal in their order, so each later pass
+                // leaves the ties it finds as the passes before it ordered them.
                 //sort by moves
                 try
                 {
-                    Records.Sort(delegate(ScoreRecord x, ScoreRecord y)
+                    Records = Records.OrderBy(r => r, Comparer<ScoreRecord>.Create(delegate(ScoreRecord x, ScoreRecord y)
                     {
                         return x.TotalMoves.CompareTo(y.TotalMoves);
-                    });
+                    })).ToList();
                 }
                 catch (Exception e) { }
 
                 //seconds
                 try
                 {
-                    Records.Sort(delegate(ScoreRecord x, ScoreRecord y)
+                    Records = Records.OrderBy(r => r, Comparer<ScoreRecord>.Create(delegate(ScoreRecord x, ScoreRecord y)
                     {
                         return x.TotalSeconds.CompareTo(y.TotalSeconds);
-                    });
+                    })).ToList();
                 }
                 catch (Exception e) { }
 
                 //minutes
                 try
                 {
-                    Records.Sort(delegate(ScoreRecord x, ScoreRecord y)
+                    Records = Records.OrderBy(r => r, Comparer<ScoreRecord>.Create(delegate(ScoreRecord x, ScoreRecord y)
                     {
                         return x.TotalMinutes.CompareTo(y.TotalMinutes);
-                    });
+                    })).ToList();
                 }
                 catch (Exception e) { }
 
                 //hours
                 try
                 {
-                    Records.Sort(delegate(ScoreRecord x, ScoreRecord y)
+                    Records = Records.OrderBy(r => r, Comparer<ScoreRecord>.Create(delegate(ScoreRecord x, ScoreRecord y)
                     {
                         return x.TotalHours.CompareTo(y.TotalHours);
-                    });
+                    })).ToList();
                 }
                 catch (Exception e) { }
 
                 //days
                 try
                 {
-                    Records.Sort(delegate(ScoreRecord x, ScoreRecord y)
+                    Records = Records.OrderBy(r => r, Comparer<ScoreRecord>.Create(delegate(ScoreRecord x, ScoreRecord y)
                     {
                         return x.TotalDays.CompareTo(y.TotalDays);
-                    });
+                    })).ToList();
                 }
                 catch (Exception e) { }
 
@@ -377,10 +380,10 @@ namespace DorsaRio.DataClasses
                 {
                     // Note the y, x parameter order. It makes this comparison descending, unlike
                     // the ascending passes above.
-                    Records.Sort(delegate(ScoreRecord y, ScoreRecord x)
+                    Records = Records.OrderBy(r => r, Comparer<ScoreRecord>.Create(delegate(ScoreRecord y, ScoreRecord x)
                     {
                         return x.Score.CompareTo(y.Score);
-                    });
+                    })).ToList();
                 }
                 catch (Exception e) { }
 

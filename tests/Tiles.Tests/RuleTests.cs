@@ -39,6 +39,16 @@ namespace Tiles.Tests
             Assert.Equal(new float[] { 40, 30, 20, 10 }, table.Records.Select(r => r.Score));
             Assert.Equal(new[] { 1, 2, 3, 4 }, table.Records.Select(r => r.Rank));
 
+            // A tie on score ranks the quicker record first, then the one with fewer moves.
+            table = Table(Enumerable.Repeat(50f, 20).ToArray());
+            for (int i = 0; i < 20; i++)
+            {
+                table.Records[i].TotalSeconds = 19 - i / 2;
+                table.Records[i].TotalMoves = 20 - i;
+            }
+            table.sortRecordsHighToLow();
+            Assert.Equal(Enumerable.Range(1, 20).Select(i => 100 + (i - 1) / 2 * 10 + i), table.Records.Select(r => r.TotalSeconds * 10 + r.TotalMoves));
+
             table = Table(10, 40, 20, 30);
             table.keepTopRecords(2);
             Assert.Equal(new float[] { 40, 30 }, table.Records.Select(r => r.Score));

@@ -121,10 +121,11 @@ namespace DorsaRio.DataClasses
 
 				//file reader
 				xmlIn = new XmlSerializer(this.GetType());
-				fs = new FileStream(_filename, FileMode.Open);
 				// Deserialization can fail on a missing file or bad XML. That exception is caught
-				// and reported as false, with no fields changed.
-				data = (GameData)xmlIn.Deserialize(fs);
+				// and reported as false, with no fields changed, and the using block still closes
+				// the file.
+				using (fs = new FileStream(_filename, FileMode.Open))
+					data = (GameData)xmlIn.Deserialize(fs);
 				hadSuccess = true;
 				fs.Close();
 

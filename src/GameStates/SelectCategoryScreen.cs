@@ -268,13 +268,14 @@ namespace DorsaRio.GameStates
 			int total = categoryButtons.Count;
 
 			// These checks run after the drag and override it. When the first button is past the
-			// left margin, the row creeps left 1 unit per frame. When the last button has left the
-			// right edge, it creeps right, until the row is back in bounds.
+			// left margin, the row creeps left 1 unit per frame. When the first button is left of
+			// that margin and the last has left the right edge, it creeps right, until the row is
+			// back in bounds. A row narrower than the screen settles with its first button at 10.
 			if (categoryButtons[0].position.X > 10)
 			{
 				scrollOffset = -1;
 			}
-			else if (categoryButtons[total - 1].position.X < Game1.VIRTUAL_WIDTH - (categoryButtons[total - 1].size.X + 10))
+			else if (categoryButtons[0].position.X < 10 && categoryButtons[total - 1].position.X < Game1.VIRTUAL_WIDTH - (categoryButtons[total - 1].size.X + 10))
 			{
 				scrollOffset = 1;
 			}

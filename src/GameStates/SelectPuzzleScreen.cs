@@ -752,16 +752,16 @@ namespace DorsaRio.GameStates
 
                     // Edge clamp, applied after the touch step so it overrides any swipe offset.
                     // If the first button has moved right of its start at x 10, the whole row
-                    // creeps back left 1 unit per frame. If the last button's left edge is left of
-                    // VIRTUAL_WIDTH - 200 - 10, the row creeps right. A row narrower than the
-                    // screen has its last button inside that limit from the start, so it creeps
-                    // right until the first button passes x 10, then left, and never settles.
+                    // creeps back left 1 unit per frame. If the first button is left of x 10 and
+                    // the last button's left edge is left of VIRTUAL_WIDTH - 200 - 10, the row
+                    // creeps right. A row narrower than the screen settles with its first button
+                    // at x 10.
                     int numButtons = puzzleButtons.Count;
                     if (puzzleButtons[0].position.X > 10)
                     {
                         scrollOffset = -1;
                     }
-                    else if (puzzleButtons[numButtons - 1].position.X < Game1.VIRTUAL_WIDTH - puzzleButtons[numButtons - 1].size.X - 10f)
+                    else if (puzzleButtons[0].position.X < 10 && puzzleButtons[numButtons - 1].position.X < Game1.VIRTUAL_WIDTH - puzzleButtons[numButtons - 1].size.X - 10f)
                     {
                         scrollOffset = 1;
                     }

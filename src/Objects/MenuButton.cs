@@ -75,7 +75,7 @@ namespace DorsaRio.Objects
 
         /// <summary>
         /// Resets to defaults first, then copies. Text colour, font and textures are copied by
-        /// reference; lock texture, text texture and isLocked are not copied.
+        /// reference; text texture and isLocked are not copied.
         /// </summary>
         public void initFrom(MenuButton copy = null)
         {
@@ -98,6 +98,7 @@ namespace DorsaRio.Objects
                 textShadowColor = copy.textShadowColor;
                 textSizeScale = copy.textSizeScale;
                 textOffset = copy.textOffset;
+                lockTexture = copy.lockTexture;
             }
         }
 

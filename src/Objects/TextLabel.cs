@@ -91,6 +91,7 @@ namespace DorsaRio.Objects
                 this.textColor = copy.textColor;
                 this.shadowColor = copy.shadowColor;
                 this.sizeScale = copy.sizeScale;
+                this.textOffset = copy.textOffset;
             }
         }
 

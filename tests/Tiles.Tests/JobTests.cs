@@ -118,6 +118,12 @@ namespace Tiles.Tests
             List<MenuButton> categories = Field<List<MenuButton>>(Game1.selectCategoryScreen, "categoryButtons");
             Assert.Equal(new[] { false, true, true, true, true }, categories.Select(b => b.isLocked));
 
+            // A copy of a button, locked, draws its lock too.
+            MenuButton copy = new MenuButton(categories[0]) { isLocked = true };
+            Game1.spriteBatch.Begin();
+            copy.Draw();
+            Game1.spriteBatch.End();
+
             game.ClearOutput();
             game.Tap(350, 400);
             WaitFor(() => game.Output.Contains("Purchase failure. Error:"));

@@ -127,7 +127,6 @@ namespace DorsaRio.DataClasses
 				using (fs = new FileStream(_filename, FileMode.Open))
 					data = (GameData)xmlIn.Deserialize(fs);
 				hadSuccess = true;
-				fs.Close();
 
 				//call the initilize function to receive the data passed in
 				initFrom(data);

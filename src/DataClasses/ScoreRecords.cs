@@ -176,7 +176,6 @@ namespace DorsaRio.DataClasses
                 using (fs = new FileStream(_filename, FileMode.Open))
                     data = (ScoreXML)xmlIn.Deserialize(fs);
                 hadSuccess = true;
-                fs.Close();
 
                 //call the initilize function to receive the data passed in
                 initFrom(data);

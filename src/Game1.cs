@@ -109,16 +109,15 @@ namespace DorsaRio
 
         public Vector3 GetScreenScale()
         {
-            float scaleX = (float)GraphicsDevice.Viewport.Width / (float)Game1.VIRTUAL_WIDTH;
-            float scaleY = (float)GraphicsDevice.Viewport.Height / (float)Game1.VIRTUAL_HEIGHT;
+            float scaleX = (float)GraphicsDevice.Viewport.Width / Game1.VIRTUAL_WIDTH;
+            float scaleY = (float)GraphicsDevice.Viewport.Height / Game1.VIRTUAL_HEIGHT;
             return new Vector3(scaleX, scaleY, 1.0f);
 
         }
 
         public Matrix GetGlobalTransformation()
         {
-            Matrix t = Matrix.Invert(Matrix.CreateScale(GetScreenScale()));
-            return t;
+            return Matrix.Invert(Matrix.CreateScale(GetScreenScale()));
         }
 
         protected override void Update(GameTime gameTime)

@@ -125,7 +125,7 @@ namespace DorsaRio.DataClasses
 				// and reported as false, with no fields changed, and the using block still closes
 				// the file.
 				using (fs = new FileStream(_filename, FileMode.Open))
-					data = (GameData)xmlIn.Deserialize(fs);
+					data = xmlIn.Deserialize(fs);
 				hadSuccess = true;
 
 				//call the initilize function to receive the data passed in
@@ -141,12 +141,12 @@ namespace DorsaRio.DataClasses
 		{
 			XmlSerializer xmlIn = new XmlSerializer(this.GetType());
 			StringReader reader = new StringReader(xmlString);
-			XmlTextReader test = new XmlTextReader(reader);
+			XmlTextReader xmlReader = new XmlTextReader(reader);
 			// DTDs are refused, so entity declarations in the stored XML are rejected rather than
 			// expanded.
-			test.DtdProcessing = DtdProcessing.Prohibit;
-			object data = (GameData)xmlIn.Deserialize(test);
-			test.Close();
+			xmlReader.DtdProcessing = DtdProcessing.Prohibit;
+			object data = xmlIn.Deserialize(xmlReader);
+			xmlReader.Close();
 			reader.Close();
 			initFrom(data);
 		}

@@ -174,7 +174,7 @@ namespace DorsaRio.DataClasses
                 xmlIn = new XmlSerializer(this.GetType());
                 // The using block closes the file even when Deserialize throws.
                 using (fs = new FileStream(_filename, FileMode.Open))
-                    data = (ScoreXML)xmlIn.Deserialize(fs);
+                    data = xmlIn.Deserialize(fs);
                 hadSuccess = true;
 
                 //call the initilize function to receive the data passed in
@@ -201,10 +201,10 @@ namespace DorsaRio.DataClasses
 
             XmlSerializer xmlIn = new XmlSerializer(this.GetType());
             StringReader reader = new StringReader(xmlString);
-            XmlTextReader test = new XmlTextReader(reader);
-            test.DtdProcessing = DtdProcessing.Prohibit;
-            object data = (ScoreXML)xmlIn.Deserialize(test);
-            test.Close();
+            XmlTextReader xmlReader = new XmlTextReader(reader);
+            xmlReader.DtdProcessing = DtdProcessing.Prohibit;
+            object data = xmlIn.Deserialize(xmlReader);
+            xmlReader.Close();
             reader.Close();
             initFrom(data);
         }

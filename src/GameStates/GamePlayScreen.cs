@@ -154,9 +154,6 @@ namespace DorsaRio.GameStates
         /// </summary>
         public void setBorderFramePosition()
         {
-            var centerX = Game1.VIRTUAL_WIDTH / 2;
-            var centerY = Game1.VIRTUAL_HEIGHT / 2;
-
             borderFrameRec = new Rectangle((int)(gridPosition.X) - 20, (int)gridPosition.Y - 30, gridSize + 40, gridSize + 55);
         }
 
@@ -168,8 +165,6 @@ namespace DorsaRio.GameStates
         /// </summary>
         public Vector2 getTilePosition(Vector2 gridLocation)
         {
-            var centerX = Game1.VIRTUAL_WIDTH / 2;
-            var centerY = Game1.VIRTUAL_HEIGHT / 2;
             int tileSize = (int)(gridSize / Game1.theGame.gridSize.X);
 
             int x = (int)gridPosition.X + (int)(gridLocation.X * tileSize);
@@ -705,11 +700,11 @@ namespace DorsaRio.GameStates
             // seconds shows as "01:02:05", and 2 minutes 5 seconds shows as "02:05".
             if (timeLength.Days > 0)
             {
-                labelTimer.text = "Time: " + timeLength.Days.ToString().PadLeft(2, '0') + ":" + timeLength.Hours.ToString().PadLeft(2, '0') + ":" + timeLength.Minutes.ToString().PadLeft(2, '0') + ":" + timeLength.Seconds.ToString().PadLeft(2, '0'); ;
+                labelTimer.text = "Time: " + timeLength.Days.ToString().PadLeft(2, '0') + ":" + timeLength.Hours.ToString().PadLeft(2, '0') + ":" + timeLength.Minutes.ToString().PadLeft(2, '0') + ":" + timeLength.Seconds.ToString().PadLeft(2, '0');
             }
             else if (timeLength.Hours > 0)
             {
-                labelTimer.text = "Time: " + timeLength.Hours.ToString().PadLeft(2, '0') + ":" + timeLength.Minutes.ToString().PadLeft(2, '0') + ":" + timeLength.Seconds.ToString().PadLeft(2, '0'); ;
+                labelTimer.text = "Time: " + timeLength.Hours.ToString().PadLeft(2, '0') + ":" + timeLength.Minutes.ToString().PadLeft(2, '0') + ":" + timeLength.Seconds.ToString().PadLeft(2, '0');
             }
             else
             {
@@ -779,10 +774,8 @@ namespace DorsaRio.GameStates
 
         public void Draw()
         {
-            Vector3 screenScale = Game1.screenRatio;
-            Matrix hud_matrix = Game1.hudCamera.GetTransform();
 
-            Game1.spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null, null, hud_matrix * Matrix.CreateScale(screenScale));
+            Game1.spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null, null, Game1.hudCamera.GetTransform() * Matrix.CreateScale(Game1.screenRatio));
             Game1.spriteBatch.Draw(background2, new Rectangle(0, 0, Game1.VIRTUAL_WIDTH, Game1.VIRTUAL_HEIGHT), Color.LightYellow);
             mbBackButton.Draw();
             mbReshuffle.Draw();

@@ -214,13 +214,13 @@ namespace DorsaRio.GameStates
             float textScale = 1.4f;
 
             // title bar and bar
-            Game1.spriteBatch.DrawString(font, "Rank", new Vector2((float)cell[0], (float)rankPosition), Color.Orange, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
-            Game1.spriteBatch.DrawString(font, "Score", new Vector2((float)cell[1], (float)rankPosition), Color.Orange, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
-            Game1.spriteBatch.DrawString(font, "Date", new Vector2((float)cell[2], (float)rankPosition), Color.Orange, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
-            Game1.spriteBatch.DrawString(font, "Category", new Vector2((float)cell[3], (float)rankPosition), Color.Orange, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
-            Game1.spriteBatch.DrawString(font, "Puzzle", new Vector2((float)cell[4], (float)rankPosition), Color.Orange, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
-            Game1.spriteBatch.DrawString(font, "Moves", new Vector2((float)cell[5], (float)rankPosition), Color.Orange, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
-            Game1.spriteBatch.DrawString(font, "Time", new Vector2((float)cell[6], (float)rankPosition), Color.Orange, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+            Game1.spriteBatch.DrawString(font, "Rank", new Vector2(cell[0], rankPosition), Color.Orange, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+            Game1.spriteBatch.DrawString(font, "Score", new Vector2(cell[1], rankPosition), Color.Orange, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+            Game1.spriteBatch.DrawString(font, "Date", new Vector2(cell[2], rankPosition), Color.Orange, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+            Game1.spriteBatch.DrawString(font, "Category", new Vector2(cell[3], rankPosition), Color.Orange, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+            Game1.spriteBatch.DrawString(font, "Puzzle", new Vector2(cell[4], rankPosition), Color.Orange, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+            Game1.spriteBatch.DrawString(font, "Moves", new Vector2(cell[5], rankPosition), Color.Orange, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+            Game1.spriteBatch.DrawString(font, "Time", new Vector2(cell[6], rankPosition), Color.Orange, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
             Game1.spriteBatch.Draw(bar, new Rectangle(10, rankPosition + textSpacer, Game1.VIRTUAL_WIDTH-20, 20), Color.White);
 
             // The first data row starts 70 units below the header, which clears the 20-unit
@@ -250,21 +250,21 @@ namespace DorsaRio.GameStates
                             textColor = Color.Orange;
 
                         currentRank++;
-                        Game1.spriteBatch.DrawString(font, currentRank.ToString(), new Vector2((float)cell[0], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, currentRank.ToString(), new Vector2(cell[0], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
                         // The score is rounded for display only; the stored value keeps its
                         // precision.
-                        Game1.spriteBatch.DrawString(font, Convert.ToString(Math.Round(scoreXML3x3.Records[i].Score)), new Vector2((float)cell[1], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML3x3.Records[i].DatePlayed, new Vector2((float)cell[2], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML3x3.Records[i].Category, new Vector2((float)cell[3], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML3x3.Records[i].PuzzleName, new Vector2((float)cell[4], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML3x3.Records[i].TotalMoves.ToString(), new Vector2((float)cell[5], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML3x3.Records[i].TotalTime, new Vector2((float)cell[6], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, Convert.ToString(Math.Round(scoreXML3x3.Records[i].Score)), new Vector2(cell[1], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML3x3.Records[i].DatePlayed, new Vector2(cell[2], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML3x3.Records[i].Category, new Vector2(cell[3], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML3x3.Records[i].PuzzleName, new Vector2(cell[4], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML3x3.Records[i].TotalMoves.ToString(), new Vector2(cell[5], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML3x3.Records[i].TotalTime, new Vector2(cell[6], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
                         rankPosition = rankPosition + textSpacer;
                     }
                 }
                 else
                 {
-                    Game1.spriteBatch.DrawString(font, "No Records Found For This Grid Size", new Vector2((float)cell[0], (float)rankPosition), Color.LightGoldenrodYellow, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                    Game1.spriteBatch.DrawString(font, "No Records Found For This Grid Size", new Vector2(cell[0], rankPosition), Color.LightGoldenrodYellow, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
                 }
             }
             else
@@ -283,19 +283,19 @@ namespace DorsaRio.GameStates
                             textColor = Color.LightGoldenrodYellow;
 
                         currentRank++;
-                        Game1.spriteBatch.DrawString(font, currentRank.ToString(), new Vector2((float)cell[0], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, Convert.ToString(Math.Round(scoreXML4x4.Records[i].Score)), new Vector2((float)cell[1], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML4x4.Records[i].DatePlayed, new Vector2((float)cell[2], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML4x4.Records[i].Category, new Vector2((float)cell[3], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML4x4.Records[i].PuzzleName, new Vector2((float)cell[4], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML4x4.Records[i].TotalMoves.ToString(), new Vector2((float)cell[5], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML4x4.Records[i].TotalTime, new Vector2((float)cell[6], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, currentRank.ToString(), new Vector2(cell[0], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, Convert.ToString(Math.Round(scoreXML4x4.Records[i].Score)), new Vector2(cell[1], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML4x4.Records[i].DatePlayed, new Vector2(cell[2], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML4x4.Records[i].Category, new Vector2(cell[3], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML4x4.Records[i].PuzzleName, new Vector2(cell[4], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML4x4.Records[i].TotalMoves.ToString(), new Vector2(cell[5], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML4x4.Records[i].TotalTime, new Vector2(cell[6], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
                         rankPosition = rankPosition + textSpacer;
                     }
                 }
                 else
                 {
-                    Game1.spriteBatch.DrawString(font, "No Records Found For This Grid Size", new Vector2((float)cell[0], (float)rankPosition), Color.LightGoldenrodYellow, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                    Game1.spriteBatch.DrawString(font, "No Records Found For This Grid Size", new Vector2(cell[0], rankPosition), Color.LightGoldenrodYellow, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
                 }
             }
             else
@@ -314,19 +314,19 @@ namespace DorsaRio.GameStates
                             textColor = Color.LightGoldenrodYellow;
 
                         currentRank++;
-                        Game1.spriteBatch.DrawString(font, currentRank.ToString(), new Vector2((float)cell[0], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, Convert.ToString(Math.Round(scoreXML5x5.Records[i].Score)), new Vector2((float)cell[1], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML5x5.Records[i].DatePlayed, new Vector2((float)cell[2], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML5x5.Records[i].Category, new Vector2((float)cell[3], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML5x5.Records[i].PuzzleName, new Vector2((float)cell[4], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML5x5.Records[i].TotalMoves.ToString(), new Vector2((float)cell[5], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(font, scoreXML5x5.Records[i].TotalTime, new Vector2((float)cell[6], (float)rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, currentRank.ToString(), new Vector2(cell[0], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, Convert.ToString(Math.Round(scoreXML5x5.Records[i].Score)), new Vector2(cell[1], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML5x5.Records[i].DatePlayed, new Vector2(cell[2], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML5x5.Records[i].Category, new Vector2(cell[3], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML5x5.Records[i].PuzzleName, new Vector2(cell[4], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML5x5.Records[i].TotalMoves.ToString(), new Vector2(cell[5], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                        Game1.spriteBatch.DrawString(font, scoreXML5x5.Records[i].TotalTime, new Vector2(cell[6], rankPosition), textColor, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
                         rankPosition = rankPosition + textSpacer;
                     }
                 }
                 else
                 {
-                    Game1.spriteBatch.DrawString(font, "No Records Found For This Grid Size", new Vector2((float)cell[0], (float)rankPosition), Color.LightGoldenrodYellow, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
+                    Game1.spriteBatch.DrawString(font, "No Records Found For This Grid Size", new Vector2(cell[0], rankPosition), Color.LightGoldenrodYellow, 0, Vector2.Zero, textScale, SpriteEffects.None, 0);
                 }
             }
 

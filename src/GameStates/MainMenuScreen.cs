@@ -108,8 +108,7 @@ namespace DorsaRio.GameStates
 
         public void Draw()
         {
-            Vector3 screenScalingFactor = Game1.screenRatio;
-            Matrix finalMatrix = Game1.hudCamera.GetTransform() * Matrix.CreateScale(screenScalingFactor);
+            Matrix finalMatrix = Game1.hudCamera.GetTransform() * Matrix.CreateScale(Game1.screenRatio);
 
             Game1.spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null, null, finalMatrix);
 

@@ -222,11 +222,9 @@ namespace DorsaRio.GameStates
 
         public void Draw()
         {
-            Vector3 screenScale = Game1.screenRatio;
-            Matrix transform = Game1.hudCamera.GetTransform();
             // Everything is laid out in virtual units and scaled to the screen by the HUD camera
             // times screenRatio.
-            Game1.spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null, null, transform * Matrix.CreateScale(screenScale));
+            Game1.spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null, null, Game1.hudCamera.GetTransform() * Matrix.CreateScale(Game1.screenRatio));
 
             // background2 goes first so the main background draws over it.
             Game1.spriteBatch.Draw(background2, new Rectangle(0, 0, Game1.VIRTUAL_WIDTH, Game1.VIRTUAL_HEIGHT), Color.White);

@@ -82,22 +82,22 @@ namespace DorsaRio.GameStates
 			// Buttons are 200 wide and 240 apart, which leaves a 40-unit gap. The left edges fall
 			// at 10, 250, 490, 730 and 970.
 			float spacingX = 240;
-			float difficultyY = 300;
-			float puzzleX = 10;
+			float buttonY = 300;
+			float buttonX = 10;
 
-			Vector2 tempPosition = new Vector2(puzzleX, difficultyY);
+			Vector2 tempPosition = new Vector2(buttonX, buttonY);
 			categoryButtons.Add(makeButton("General", tempPosition));
 			
-			tempPosition = new Vector2(tempPosition.X + spacingX, difficultyY);
+			tempPosition = new Vector2(tempPosition.X + spacingX, buttonY);
 			categoryButtons.Add(makeButton("Animals", tempPosition));
 
-			tempPosition = new Vector2(tempPosition.X + spacingX, difficultyY);
+			tempPosition = new Vector2(tempPosition.X + spacingX, buttonY);
 			categoryButtons.Add(makeButton("Food", tempPosition));
 
-			tempPosition = new Vector2(tempPosition.X + spacingX, difficultyY);
+			tempPosition = new Vector2(tempPosition.X + spacingX, buttonY);
 			categoryButtons.Add(makeButton("Nature", tempPosition));
 
-			tempPosition = new Vector2(tempPosition.X + spacingX, difficultyY);
+			tempPosition = new Vector2(tempPosition.X + spacingX, buttonY);
 			categoryButtons.Add(makeButton("Seasonal", tempPosition));
 
 			//set up the first visible item

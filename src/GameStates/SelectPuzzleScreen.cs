@@ -147,12 +147,12 @@ namespace DorsaRio.GameStates
             // The content path is PuzzleImages/<category enum name>/<textureName>. For example,
             // Animals and "Cat" give "PuzzleImages/Animals/Cat". Each folder must match the enum
             // member's name exactly.
-            string temp = "PuzzleImages/" + Convert.ToString(Game1.theGame.currentCategory) + "/" + textureName;
+            string path = "PuzzleImages/" + Convert.ToString(Game1.theGame.currentCategory) + "/" + textureName;
 
-            tempButton.normalTexture = Game1.content.Load<Texture2D>(temp);
+            tempButton.normalTexture = Game1.content.Load<Texture2D>(path);
             // The same texture is used for both states. A pressed button is set apart only by the
             // orange tint.
-            tempButton.pressedTexture = Game1.content.Load<Texture2D>(temp);
+            tempButton.pressedTexture = Game1.content.Load<Texture2D>(path);
             tempButton.pressedColorTint = Color.Orange;
 
             tempButton.position = _position;
@@ -177,22 +177,22 @@ namespace DorsaRio.GameStates
         /// </summary>
         void makeButtons_General()
         {
-            int amount1 = 220;
-            int posY1 = 300;
-            Vector2 tempPos = new Vector2(10, posY1);
+            int spacingX = 220;
+            int buttonY = 300;
+            Vector2 tempPos = new Vector2(10, buttonY);
 
 
             puzzleButtons.Add(makeButton("Numbers", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Letters", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("USA", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("World", tempPos));
@@ -211,94 +211,94 @@ namespace DorsaRio.GameStates
         /// </summary>
         void makeButtons_Animals()
         {
-            int amount1 = 220;
-            int posY1 = 300;
-            Vector2 tempPos = new Vector2(10, posY1);
+            int spacingX = 220;
+            int buttonY = 300;
+            Vector2 tempPos = new Vector2(10, buttonY);
 
 
             puzzleButtons.Add(makeButton("Bear", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Cat", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("Cow", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Crab", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Deer", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Dolphin", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("Duck", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Elephant", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Fish", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Giraffe", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("GuineaPig", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Horse", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Iguana", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Koala", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("Lizard", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Owl", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Parakeet", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Parrot", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("Peacock", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Penguins", tempPos));
@@ -313,96 +313,96 @@ namespace DorsaRio.GameStates
 
         void makeButtons_Food()
         {
-            int amount1 = 220;
-            int posY1 = 300;
-            Vector2 tempPos = new Vector2(10, posY1);
+            int spacingX = 220;
+            int buttonY = 300;
+            Vector2 tempPos = new Vector2(10, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("Apples", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Avacados", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Bagel", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Bananas", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("Berries", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Cabbage", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Cinnamon", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Citrus", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("Coffee", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Cookies", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("CornCob", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Fries", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("Garlic", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Grapes", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Grapevine", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Lemon", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("Mint", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Papaya", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Parmigian", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Peanuts", tempPos));
         }
@@ -418,96 +418,96 @@ namespace DorsaRio.GameStates
 
         void makeButtons_Nature()
         {
-            int amount1 = 220;
-            int posY1 = 300;
-            Vector2 tempPos = new Vector2(10, posY1);
+            int spacingX = 220;
+            int buttonY = 300;
+            Vector2 tempPos = new Vector2(10, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("Beach", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Bee", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Butterfly", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Dahlia", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("Daisy", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Dragonfly", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Evergreen", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Forest", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("GreenLeaf", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Grevillea", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Housefly", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Ladybug", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("Mountain", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Pansy", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("PinkRose", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("SagoPalm", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("Snail", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Spider", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Succulent", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Sunset", tempPos));
         }
@@ -526,98 +526,98 @@ namespace DorsaRio.GameStates
         /// </summary>
         void makeButtons_Seasonal()
         {
-            int amount1 = 220;
-            int posY1 = 300;
-            Vector2 tempPos = new Vector2(10, posY1);
+            int spacingX = 220;
+            int buttonY = 300;
+            Vector2 tempPos = new Vector2(10, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("AmericanFlag", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Beach", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Bell", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Bunny", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
 
             puzzleButtons.Add(makeButton("Candle", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Candy", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Chick", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Cocoa", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("Cookies", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("EggBasket", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Evergreen", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Fireworks", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
             puzzleButtons.Add(makeButton("JackOLantern", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Light", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Leaves", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Lollipop", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
 
 
             puzzleButtons.Add(makeButton("Nuts", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
             puzzleButtons.Add(makeButton("Pumpkins", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
 
 
             puzzleButtons.Add(makeButton("Ribbon", tempPos));
-            tempPos = new Vector2(tempPos.X + amount1, posY1);
+            tempPos = new Vector2(tempPos.X + spacingX, buttonY);
 
             puzzleButtons.Add(makeButton("Star", tempPos));
         }
@@ -767,14 +767,14 @@ namespace DorsaRio.GameStates
                     }
 
 
-                    float tempX = 10f;
+                    float newX = 10f;
                     for (int i = 0; i < numButtons; i++)
                     {
                         // Every button shifts by the same offset, so the 220 unit spacing between
                         // them stays fixed while scrolling. Button Update runs after the move, so
                         // hit testing uses this frame's position.
-                        tempX = puzzleButtons[i].position.X + scrollOffset;
-                        puzzleButtons[i].position = new Vector2(tempX, puzzleButtons[i].position.Y);
+                        newX = puzzleButtons[i].position.X + scrollOffset;
+                        puzzleButtons[i].position = new Vector2(newX, puzzleButtons[i].position.Y);
                         puzzleButtons[i].Update(gameTime);
 
                         puzzleButtons[i].drawAsPressed = puzzleButtons[i].isPressed;
@@ -843,13 +843,11 @@ namespace DorsaRio.GameStates
 
         public void Draw()
         {
-            Vector3 screenRatio = Game1.screenRatio;
-            Matrix temp = Game1.hudCamera.GetTransform();
             // Drawing is done in virtual coordinates. The HUD camera transform, then scaling by
             // screenRatio, maps VIRTUAL_WIDTH by VIRTUAL_HEIGHT onto the real screen, matching the
             // virtual units that touch positions are compared against.
             Game1.spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null, null,
-            temp * Matrix.CreateScale(screenRatio));
+            Game1.hudCamera.GetTransform() * Matrix.CreateScale(Game1.screenRatio));
 
             // Order matters. background2 is drawn first and background is drawn over it, so the
             // first one only shows through where the second is transparent.

@@ -10,7 +10,7 @@ using static Tiles.Tests.GameFixture;
 namespace Tiles.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: scoring, tile lettering, score tables and saved XML.
+    /// The rules the screens rest on: scoring, tile lettering, score tables and saved XML.
     /// </summary>
     [Collection("game")]
     public class RuleTests

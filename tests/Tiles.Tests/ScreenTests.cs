@@ -15,14 +15,14 @@ using static Tiles.Tests.GameFixture;
 namespace Tiles.Tests
 {
     /// <summary>
-    /// One test a job of the game, through its own screens, taps at window points.
+    /// What a player does, one test each, through the game's own screens, taps at window points.
     /// </summary>
     [Collection("game")]
-    public class JobTests
+    public class ScreenTests
     {
         private readonly GameFixture game;
 
-        public JobTests(GameFixture game)
+        public ScreenTests(GameFixture game)
         {
             this.game = game;
         }
